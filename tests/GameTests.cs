@@ -5,6 +5,7 @@ using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
+using static Scenes;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
@@ -281,11 +282,6 @@ public class GameTests
         {
             Engine.Step(Frame);
         }
-    }
-
-    private static GameObject Find(string path)
-    {
-        return Scenes.Find(path);
     }
 
     private static bool Shown(string path)
