@@ -51,8 +51,8 @@ public static class Program
             {
                 Console.WriteLine(time + "scene loaded: " + string.Join(", ", GameObject.all.Where(o => o.transform.parent == null).Select(o => o.name)));
             }
-            IEnumerable<GameObject> changed = GameObject.all.Where(o => shown.TryGetValue(o, out bool was) && was != o.activeSelf);
-            if (changed.Any())
+            List<GameObject> changed = GameObject.all.Where(o => shown.TryGetValue(o, out bool was) && was != o.activeSelf).ToList();
+            if (changed.Count > 0)
             {
                 Console.WriteLine(time + string.Join(", ", changed.Select(o => Scenes.PathOf(o) + (o.activeSelf ? " shown" : " hidden"))));
             }
