@@ -24,6 +24,7 @@ public class CtrlMenu : MonoBehaviour
     {
         mainLeft.SetActive(false);
         start.SetActive(false);
+        pause.SetActive(false);
         gpIndicator.SetActive(true);
     }
 

@@ -149,7 +149,7 @@ public class GameTests
         Press(KeyCode.Space);
         Press(KeyCode.Return);
         Assert.Equal(0, Scenes.audio.time);
-        Assert.True(Scenes.audio.isPlaying);
+        Assert.True(Scenes.audio.isPlaying && !Shown("pause") && Shown("gpIndicator"));
         RunUntil(1.85f);
         Assert.True(Shown("TR1/CorpsWave"));
     }
