@@ -41,7 +41,7 @@ public class CtrlCharType2 : MonoBehaviour
         float t = waveTime;
         if (holdWaveTime < waveTime)
         {
-            t = Mathf.Max(0.2f, holdWaveTime - (0.2f));
+            t = Mathf.Max(0.2f, holdWaveTime - 0.2f);
         }
         Invoke("WaveOut", t);
     }

@@ -43,7 +43,7 @@ public class CtrlPlayerChar : MonoBehaviour
             if(holdWaveTime < waveTime)
             {
                 // With the default delay of -1 this yields the 0.2 s minimum hold.
-                t = Mathf.Max(0.2f, holdWaveTime - (0.2f));
+                t = Mathf.Max(0.2f, holdWaveTime - 0.2f);
             }
             Invoke("WaveOut", t);
         }

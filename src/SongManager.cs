@@ -93,7 +93,7 @@ public class SongManager : MonoBehaviour {
                 while (enPause) { yield return null; }
                 // Waits half the remaining time each pass so drift against the audio clock is
                 // corrected before the target.
-                yield return new WaitForSeconds((timer) / 2);
+                yield return new WaitForSeconds(timer / 2);
             }
         }
     }
@@ -127,7 +127,7 @@ public class SongManager : MonoBehaviour {
                 }
 
                 while (enPause) { yield return null; }
-                yield return new WaitForSeconds((timer) / 2);
+                yield return new WaitForSeconds(timer / 2);
             }
             index++;
         }
@@ -135,7 +135,7 @@ public class SongManager : MonoBehaviour {
 
     private float getBeat()
     {
-        return (60f / currentBPM);
+        return 60f / currentBPM;
     }
 
     private float PlayWave(Wave wave)
@@ -151,7 +151,7 @@ public class SongManager : MonoBehaviour {
 
     private float getTimeBeforeNext(Wave wave)
     {
-        return (wave.Temps * getBeat());
+        return wave.Temps * getBeat();
     }
 
     private void setNextNote(Wave wave)
