@@ -103,7 +103,6 @@ public class SongManager : MonoBehaviour {
         float timer = 0;
         while (enPause) { yield return null; }
         audioSong.Play();
-        timer = 0;
         
         while (song.Track.Count > index)
         {
