@@ -23,7 +23,7 @@ public class CtrlChar : MonoBehaviour
         sTete = transform.FindChild("Tete").gameObject;
         ctrlTete = sTete.transform.GetComponent<CtrlTete>();
         sHand = transform.FindChild("Hand").gameObject;
-        sHandComp = transform.FindChild("Hand").GetComponent<HandAnim>();
+        sHandComp = sHand.GetComponent<HandAnim>();
     }
 
     public void WaveIn(float holdWaveTime)

@@ -26,7 +26,7 @@ public class CtrlCharType2 : MonoBehaviour
         ctrlTete = sTete.transform.GetComponent<CtrlTete>();
         sRendrTete = sTete.transform.GetComponent<SpriteRenderer>();
         sHand = transform.FindChild("Hand").gameObject;
-        sHandComp = transform.FindChild("Hand").GetComponent<HandAnim>();
+        sHandComp = sHand.GetComponent<HandAnim>();
     }
 
     public void WaveIn(float holdWaveTime)
